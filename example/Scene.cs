@@ -13,7 +13,6 @@ public class Scene
     public Scene()
     {
         GameObject.all.Clear();
-        new GameObject("AndroidPlugin").AddComponent<AndroidLigthDirection>();
 
         camera = new GameObject("Main Camera").transform;
         camera.gameObject.AddComponent<Camera>();
@@ -40,6 +39,7 @@ public class Scene
         view.LDEnable_Button = NewButton("LDEnable");
         view.Plus_Button = NewButton("Plus");
         view.Minus_Button = NewButton("Minus");
+        new GameObject("AndroidPlugin").AddComponent<AndroidLigthDirection>();
 
         manager.lightDirectionView = view;
         manager.shadowLight = shadowLight;

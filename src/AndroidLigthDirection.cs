@@ -4,12 +4,12 @@ public class AndroidLigthDirection : MonoBehaviour
 {
 
     /// <summary>
-    /// Static and assigned only in Start, so every static call below needs an instance to have
-    /// started first.
+    /// Static and assigned only in Awake, which runs before any Start, so every static call below
+    /// needs an instance to have awoken first.
     /// </summary>
     static AndroidJavaObject jo;
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -17,7 +17,7 @@ public class AndroidLigthDirection : MonoBehaviour
 
     public static double AndroidLightDirector(byte[] data, int imgWidth, int imgHeight)
     {
-        int imageFormat = 17;//ImageFormat.NV21
+        int imageFormat = 256;//ImageFormat.JPEG
         return jo.Call<double>("getImage", imageFormat, data, imgWidth, imgHeight);
     }
 

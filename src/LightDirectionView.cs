@@ -56,7 +56,7 @@ public class LightDirectionView : MonoBehaviour
                 LDEnable_Button.GetComponentInChildren<Text>().text = "打开检测";
             }
         }
-        // Relies on AndroidLigthDirection.Start having already captured the activity.
+        // Relies on AndroidLigthDirection.Awake having already captured the activity.
         AndroidLigthDirection.setFrameRate(frameRate);
     }
     private void LightDirectionValueChange(float value)

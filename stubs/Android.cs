@@ -51,9 +51,10 @@ namespace com.unity3d.player
         public int frameRate, lightTip;
 
         // The angle, in radians (y up, x right), of the brightness-weighted centre's offset from
-        // the picture's centre.
+        // the picture's centre. Only JPEG (Android's ImageFormat.JPEG, 256) is read.
         public double getImage(int imageFormat, byte[] data, int width, int height)
         {
+            if (imageFormat != 256) throw new NotSupportedException("image format " + imageFormat);
             var image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
             double x = 0, y = 0;
             for (int i = 0; i < image.Width * image.Height; i++)

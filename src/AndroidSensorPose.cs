@@ -51,8 +51,7 @@ public class AndroidSensorPose : MonoBehaviour
             Matrix4x4 m4X4 = new Matrix4x4(matrix_col1, matrix_col2, matrix_col3,
                 matrix_col4);
 
-            Quaternion rotation = MatrixExtensions.ExtractRotation(m4X4);
-            return rotation;
+            return MatrixExtensions.ExtractRotation(m4X4);
         }
         // While the plugin object is null, the transform is reset to no rotation.
         return Quaternion.identity;

@@ -72,10 +72,10 @@ public class LigthDirectionManager : MonoBehaviour
         // before then.
         if (tex != null)
         {
-            Texture2D readText = new Texture2D(tex.width, tex.height, TextureFormat.RGBA32, false);
-            readText.SetPixels32(tex.GetPixels32());
-            readText.Apply();
-            byte[] picBytes = readText.EncodeToJPG();
+            Texture2D readTexture = new Texture2D(tex.width, tex.height, TextureFormat.RGBA32, false);
+            readTexture.SetPixels32(tex.GetPixels32());
+            readTexture.Apply();
+            byte[] picBytes = readTexture.EncodeToJPG();
 
             double radian = AndroidLigthDirection.AndroidLightDirector(picBytes, tex.width, tex.height);
 

@@ -30,14 +30,14 @@ public class AndroidSensorPose : MonoBehaviour
     {
         // Overwrites the rotation every frame, so any rotation set on this transform elsewhere is
         // lost.
-        transform.rotation = getSensorMatrix();
+        transform.rotation = getSensorRotation();
     }
 
 
     /// <summary>
     /// Get the rotation of the system sensor
     /// </summary>
-    private Quaternion getSensorMatrix()
+    private Quaternion getSensorRotation()
     {
         if (nativeRotation != null)
         {
